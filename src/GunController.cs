@@ -36,6 +36,7 @@ public class GunController : MonoBehaviour
         // Resets the time scale and hides the pause buttons, since a pause from a previous scene
         // may have left time at 0.
         resumeGame();
+        setTexts();
     }
 
     // Update is called once per frame
