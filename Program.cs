@@ -39,7 +39,7 @@ public static class Program
         foreach (var item in line.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
         {
             var pair = item.Split('=');
-            Input.held[pair[0].Trim()] = pair.Length > 1 ? float.Parse(pair[1], CultureInfo.InvariantCulture) : 1;
+            Input.held[pair[0]] = pair.Length > 1 ? float.Parse(pair[1], CultureInfo.InvariantCulture) : 1;
         }
         Engine.Frame();
         return Screen();

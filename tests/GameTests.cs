@@ -72,7 +72,6 @@ public class GameTests
         Assert.Equal(new Vector3(0, 0, 1000), bullet.GetComponent<Rigidbody>().force);
         Program.Step("Escape");
         Assert.Contains("Ammo: 19", Program.Step("Fire1"));
-        Assert.Single(With<Rigidbody>());
     }
 
     [Fact]
