@@ -79,7 +79,7 @@ public class WallController : MonoBehaviour
                 }
                 else if (SceneManager.GetActiveScene().name == "Level-2")
                 {
-                    SceneManager.LoadScene("Level-2");
+                    SceneManager.LoadScene("MainMenu");
                 }
                 else
                 {

@@ -60,6 +60,9 @@ public class GameTests
         Assert.Contains("Bricks: 19", Program.Step(""));
         bricks.ForEach(b => b.transform.position = new Vector3(0, -60, 0));
         Assert.StartsWith("Level-2", Play("", ""));
+        Play("", "");
+        With<BrickController>().ForEach(b => b.transform.position = new Vector3(0, -60, 0));
+        Assert.StartsWith("MainMenu", Play("", ""));
     }
 
     [Fact]
