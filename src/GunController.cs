@@ -50,9 +50,9 @@ public class GunController : MonoBehaviour
         else
         {
             float move_x = Input.GetAxis("Horizontal") * Time.deltaTime * speed;
-            float move_z = Input.GetAxis("Vertical") * Time.deltaTime * speed;
-            // Vertical input moves along local Y, not Z, despite the variable name.
-            transform.Translate(move_x, move_z, 0);
+            float move_y = Input.GetAxis("Vertical") * Time.deltaTime * speed;
+            // Vertical input moves the gun along its local Y.
+            transform.Translate(move_x, move_y, 0);
         }
 
         // Firing is blocked while paused; a shot costs one ammo and refreshes the labels.
