@@ -77,7 +77,7 @@ public class WallController : MonoBehaviour
                 {
                     SceneManager.LoadScene("Level-2");
                 }
-                else if (SceneManager.GetActiveScene().name == "Level-2")
+                else if (scene.name == "Level-2")
                 {
                     SceneManager.LoadScene("MainMenu");
                 }
